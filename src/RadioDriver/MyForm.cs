@@ -63,7 +63,7 @@ namespace RadioDriver
             for (byte index = 0; index < FrequencyPoints.Length; ++index)
             {
                 // The step comes before the store, so index 0 holds 433200 and index 7 holds
-                // 434800. Each value is 200 above the previous one.
+                // 434600. Each value is 200 above the previous one.
                 num += 200;
                 FrequencyPoints[index] = (uint)num;
             }
@@ -110,9 +110,8 @@ namespace RadioDriver
         {
             string str = "";
             string text = (str + this.comboPortBoundRate.Text + this.textBoxNetworkId.Text);
-            // With no ports listed there may be no selected item, so the port is left out of the
-            // snapshot.
-            if (this.comboPortNumber.Items.Count != 0)
+            // With no port selected, as when none is listed, the port is left out of the snapshot.
+            if (this.comboPortNumber.SelectedItem != null)
             {
                 text += comboPortNumber.SelectedItem.ToString();
             }
@@ -660,7 +659,7 @@ namespace RadioDriver
         /// <summary>
         /// Returns false without writing anything when the network ID box is checked but empty.
         /// </summary>
-        private bool SetSettings()
+        private unsafe bool SetSettings()
         {
             if (!this.IsValidNetworkID())
             {
