@@ -111,7 +111,6 @@ public unsafe class DialogTests : IDisposable
             Assert.Equal(7, Find<ComboBox>(again, "comboRadioChanel").SelectedIndex);
             Assert.Equal("19200", Find<ComboBox>(again, "comboPortBoundRate").Text);
             Assert.True(Find<CheckBox>(again, "checkBoxNetworkID").Checked);
-            Assert.True(Find<TextBox>(again, "textBoxNetworkId").Enabled);
             Assert.Equal("4321", Find<TextBox>(again, "textBoxNetworkId").Text);
         }
 
@@ -171,6 +170,8 @@ public unsafe class DialogTests : IDisposable
     public void NetworkIdBoxIsEnabledByTheCheckboxAndTakesOnlyDigits()
     {
         var box = Find<TextBox>("textBoxNetworkId");
+        // As with a port listed: with none, the whole group is disabled.
+        form.InvalideteStateControls(false);
         Find<CheckBox>("checkBoxNetworkID").Checked = true;
         Assert.True(box.Enabled);
 
