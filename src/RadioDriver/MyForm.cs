@@ -115,9 +115,8 @@ namespace RadioDriver
             {
                 text += comboPortNumber.SelectedItem.ToString();
             }
-            // Throws when no channel is selected. AppliValidate swallows that, which leaves the
-            // Apply button's state unchanged.
-            return text + comboRadioChanel.SelectedItem.ToString();
+            // With no channel selected, as when the stored frequency is not listed, it is left out too.
+            return text + comboRadioChanel.SelectedItem?.ToString();
         }
 
         private void AppliValidate()
@@ -678,11 +677,16 @@ namespace RadioDriver
                 // state.
                 Module1.bv(ChannelLevel.GetConfigurationRadio(), 12345);
             }
-            Module1.bt(ChannelLevel.GetConfigurationRadio(), uint.Parse(this.FrequencyPoints.GetValue(this.comboRadioChanel.SelectedIndex).ToString()));
+            // With no channel selected the stored frequency stays.
+            if (this.comboRadioChanel.SelectedIndex >= 0)
+            {
+                Module1.bt(ChannelLevel.GetConfigurationRadio(), uint.Parse(this.FrequencyPoints.GetValue(this.comboRadioChanel.SelectedIndex).ToString()));
+            }
             // The port number goes to byte 0 of the settings block and the baud rate to bytes 4 to
             // 7. The port number is the text after its first three characters, so "COM7" gives 7,
-            // and it must fit in a byte.
-            unsafe
+            // and it must fit in a byte. With no port or no rate selected, as when no port is
+            // listed, the port settings stay as they are.
+            if (this.comboPortNumber.SelectedItem != null && this.comboPortBoundRate.SelectedItem != null)
             {
                 *(byte*)(ChannelLevel.GetComSettings()) = byte.Parse(this.comboPortNumber.Text.Remove(0, 3));
                 *(int*)((byte*)ChannelLevel.GetComSettings() + 4) = int.Parse(this.comboPortBoundRate.Text);

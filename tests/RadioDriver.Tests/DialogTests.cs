@@ -122,6 +122,35 @@ public unsafe class DialogTests : IDisposable
     }
 
     [Fact]
+    public void SavingKeepsTheStoredValuesThatNoListSelects()
+    {
+        // With no port listed, OK saves the rest and leaves the port settings as they are.
+        form.InvalideteStateControls(true);
+        Find<ComboBox>("comboPortNumber").Items.Clear();
+        Find<ComboBox>("comboPortBoundRate").SelectedItem = "19200";
+        Find<ComboBox>("comboRadioChanel").SelectedIndex = 1;
+        Find<Button>("buttonOk").PerformClick();
+
+        Assert.False(form.Visible);
+        Assert.Equal(433400u, Frequency);
+        Assert.Equal(9600, ChannelLevel.GetComSettings()->BaudRate);
+
+        // A stored frequency and rate that the lists lack leave them unselected, and OK keeps both.
+        Module1.bt(ChannelLevel.GetConfigurationRadio(), 435000);
+        ChannelLevel.GetComPort().BaudRate = 1200;
+        using (MyForm unlisted = Open())
+        {
+            var ports = Find<ComboBox>(unlisted, "comboPortNumber");
+            ports.Items.Add("COM7");
+            ports.SelectedItem = "COM7";
+            Find<Button>(unlisted, "buttonOk").PerformClick();
+            Assert.False(unlisted.Visible);
+        }
+        Assert.Equal(435000u, Frequency);
+        Assert.Equal(1200, ChannelLevel.GetComPort().BaudRate);
+    }
+
+    [Fact]
     public void ApplyWithAnEmptyCheckedIdIsRefused()
     {
         Find<ComboBox>("comboRadioChanel").SelectedIndex = 0;
