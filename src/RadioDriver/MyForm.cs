@@ -651,12 +651,15 @@ namespace RadioDriver
 
         private void buttonOk_Click(object sender, EventArgs e)
         {
-            this.SetSettings();
-            this.Close();
+            if (this.SetSettings())
+            {
+                this.Close();
+            }
         }
 
         /// <summary>
-        /// Returns false without writing anything when the network ID box is checked but empty.
+        /// Returns false without writing anything when the network ID box is checked but does not
+        /// hold a number from 0 to 65535.
         /// </summary>
         private unsafe bool SetSettings()
         {
@@ -667,8 +670,6 @@ namespace RadioDriver
             }
             if (checkBoxNetworkID.Checked)
             {
-                // ushort.Parse throws above 65535, because the five-digit box still admits values
-                // up to 99999.
                 Module1.bv(ChannelLevel.GetConfigurationRadio(), ushort.Parse(this.textBoxNetworkId.Text));
             }
             else
@@ -697,7 +698,7 @@ namespace RadioDriver
 
         private bool IsValidNetworkID()
         {
-            if (checkBoxNetworkID.Checked && !(this.textBoxNetworkId.Text != string.Empty))
+            if (checkBoxNetworkID.Checked && !ushort.TryParse(this.textBoxNetworkId.Text, out _))
             {
                 return false;
             }

@@ -151,27 +151,32 @@ public unsafe class DialogTests : IDisposable
     }
 
     [Fact]
-    public void ApplyWithAnEmptyCheckedIdIsRefused()
+    public void ApplyAndOkWithAnEmptyOrTooLargeCheckedIdAreRefused()
     {
         Find<ComboBox>("comboRadioChanel").SelectedIndex = 0;
         Find<CheckBox>("checkBoxNetworkID").Checked = true;
-        Find<TextBox>("textBoxNetworkId").Text = "";
-        bool shown = false;
+        int shown = 0;
         var closer = new Timer { Interval = 100 };
         closer.Tick += (sender, e) =>
         {
             foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => !(f is MyForm)).ToList())
             {
-                shown = true;
+                shown++;
                 box.Close();
             }
         };
         closer.Start();
 
-        Find<Button>("buttonApply").PerformClick();
+        foreach (string id in new[] { "", "70000" })
+        {
+            Find<TextBox>("textBoxNetworkId").Text = id;
+            Find<Button>("buttonApply").PerformClick();
+            Find<Button>("buttonOk").PerformClick();
+        }
         closer.Stop();
 
-        Assert.True(shown);
+        Assert.Equal(4, shown);
+        Assert.True(form.Visible);
         Assert.Equal(434000u, Frequency);
         Assert.Equal(12345, NetworkId);
     }
