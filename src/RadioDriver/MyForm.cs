@@ -109,7 +109,7 @@ namespace RadioDriver
         private string GetChanges()
         {
             string str = "";
-            string text = (str + this.comboPortBoundRate.Text + this.textBoxNetworkId.Text);
+            string text = (str + this.comboPortBoundRate.Text + this.textBoxNetworkId.Text + this.checkBoxNetworkID.Checked);
             // With no port selected, as when none is listed, the port is left out of the snapshot.
             if (this.comboPortNumber.SelectedItem != null)
             {
@@ -712,15 +712,18 @@ namespace RadioDriver
 
         private void buttonApply_Click(object sender, EventArgs e)
         {
-            // The snapshot is taken before saving, so Apply stays enabled even if the save is
-            // refused for an empty ID.
-            this.Changes = this.GetChanges();
-            this.SetSettings();
+            // Only saved values count as applied.
+            if (this.SetSettings())
+            {
+                this.Changes = this.GetChanges();
+            }
+            this.AppliValidate();
         }
 
         private void checkBoxDeviceId_CheckedChanged(object sender, EventArgs e)
         {
             this.textBoxNetworkId.Enabled = (sender as CheckBox).Checked;
+            this.AppliValidate();
         }
 
         private void Refresh(object sender, EventArgs e)
