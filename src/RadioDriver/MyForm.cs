@@ -624,9 +624,9 @@ namespace RadioDriver
             this.InvalideteStateControls(state);
             if (!state)
             {
-                // A SelectedIndex of -1 casts to 255, which fails the bounds check below and falls
-                // back to item 0.
-                byte selectedIndex = (byte)this.comboPortNumber.SelectedIndex;
+                // The previous selection is kept by name. With none, or once that port is gone, the
+                // list falls back to item 0.
+                string selectedName = this.comboPortNumber.Text;
                 this.comboPortNumber.Items.Clear();
                 ChannelLevel.GetComPort();
                 foreach (var name in SerialPort.GetPortNames())
@@ -636,11 +636,9 @@ namespace RadioDriver
                         this.comboPortNumber.Items.Add((object)name);
                     }
                 }
-                // The previous selection is kept by position, not by name, so it can land on a
-                // different port once the list changes.
-                if ((int)selectedIndex < this.comboPortNumber.Items.Count)
+                if (this.comboPortNumber.Items.Contains(selectedName))
                 {
-                    this.comboPortNumber.SelectedIndex = (int)selectedIndex;
+                    this.comboPortNumber.SelectedItem = selectedName;
                 }
                 else
                 {
