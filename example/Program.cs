@@ -19,6 +19,6 @@ static class Program
         ConfigRadio* radio = ChannelLevel.GetConfigurationRadio();
         Console.WriteLine("Port: {0} at {1} baud", port.PortName, port.BaudRate);
         Console.WriteLine("Settings: COM{0} at {1} baud", settings->ComNumber, settings->BaudRate);
-        Console.WriteLine("Radio: {0} kHz, network ID {1}", Module1.bw(radio), Module1.bz(radio));
+        Console.WriteLine("Radio: {0} kHz, network ID {1}", Module1.GetFrequency(radio), Module1.GetNetworkId(radio));
     }
 }

@@ -42,7 +42,7 @@ public class ChannelLevel
         {
 
             // Defaults are 434000 for frequency, power level 0 and air rate 1.
-            ConfigurationRadio = Module1.RadioPower_ctor((ConfigRadio*)Module1.@new(24u), 434000u, (RadioPower)0u, (TAirBaud)1);
+            ConfigurationRadio = Module1.InitConfigRadio((ConfigRadio*)Module1.@new(24u), 434000u, (RadioPower)0u, (TAirBaud)1);
         }
         return ConfigurationRadio;
     }

@@ -21,7 +21,7 @@ public static class Module1
     /// <summary>
     /// Fills the radio settings block. The network ID starts at 12345, which stands for "no network ID".
     /// </summary>
-    public static unsafe ConfigRadio* RadioPower_ctor(ConfigRadio* config, uint frequency, RadioPower power, TAirBaud airBaud)
+    public static unsafe ConfigRadio* InitConfigRadio(ConfigRadio* config, uint frequency, RadioPower power, TAirBaud airBaud)
     {
         config->Frequency = frequency;
         config->Power = power;
@@ -30,22 +30,22 @@ public static class Module1
         return config;
     }
 
-    public static unsafe void bt(ConfigRadio* config, uint frequency)
+    public static unsafe void SetFrequency(ConfigRadio* config, uint frequency)
     {
         config->Frequency = frequency;
     }
 
-    public static unsafe uint bw(ConfigRadio* config)
+    public static unsafe uint GetFrequency(ConfigRadio* config)
     {
         return config->Frequency;
     }
 
-    public static unsafe void bv(ConfigRadio* config, ushort networkId)
+    public static unsafe void SetNetworkId(ConfigRadio* config, ushort networkId)
     {
         config->NetworkId = networkId;
     }
 
-    public static unsafe ushort bz(ConfigRadio* config)
+    public static unsafe ushort GetNetworkId(ConfigRadio* config)
     {
         return config->NetworkId;
     }
@@ -54,7 +54,7 @@ public static class Module1
     /// Applies the settings block to the port, whose name COM&lt;ComNumber&gt; is also written into
     /// CommPortName.
     /// </summary>
-    public static unsafe void br(ComSettings* settings, SerialPort port)
+    public static unsafe void ApplyComSettings(ComSettings* settings, SerialPort port)
     {
         string name = "COM" + settings->ComNumber;
         for (int i = 0; i < name.Length; i++)

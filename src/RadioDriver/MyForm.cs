@@ -668,18 +668,18 @@ namespace RadioDriver
             }
             if (checkBoxNetworkID.Checked)
             {
-                Module1.bv(ChannelLevel.GetConfigurationRadio(), ushort.Parse(this.textBoxNetworkId.Text));
+                Module1.SetNetworkId(ChannelLevel.GetConfigurationRadio(), ushort.Parse(this.textBoxNetworkId.Text));
             }
             else
             {
                 // 12345 marks "no network ID". MyForm_Load treats a stored 12345 as the unchecked
                 // state.
-                Module1.bv(ChannelLevel.GetConfigurationRadio(), 12345);
+                Module1.SetNetworkId(ChannelLevel.GetConfigurationRadio(), 12345);
             }
             // With no channel selected the stored frequency stays.
             if (this.comboRadioChanel.SelectedIndex >= 0)
             {
-                Module1.bt(ChannelLevel.GetConfigurationRadio(), uint.Parse(this.FrequencyPoints.GetValue(this.comboRadioChanel.SelectedIndex).ToString()));
+                Module1.SetFrequency(ChannelLevel.GetConfigurationRadio(), uint.Parse(this.FrequencyPoints.GetValue(this.comboRadioChanel.SelectedIndex).ToString()));
             }
             // The port number goes to byte 0 of the settings block and the baud rate to bytes 4 to
             // 7. The port number is the text after its first three characters, so "COM7" gives 7,
@@ -689,7 +689,7 @@ namespace RadioDriver
             {
                 *(byte*)(ChannelLevel.GetComSettings()) = byte.Parse(this.comboPortNumber.Text.Remove(0, 3));
                 *(int*)((byte*)ChannelLevel.GetComSettings() + 4) = int.Parse(this.comboPortBoundRate.Text);
-                Module1.br(ChannelLevel.GetComSettings(), ChannelLevel.GetComPort());
+                Module1.ApplyComSettings(ChannelLevel.GetComSettings(), ChannelLevel.GetComPort());
             }
             return true;
         }
@@ -757,11 +757,11 @@ namespace RadioDriver
             // A baud rate that is not in the list gives index -1, which leaves the list
             // unselected.
             comboPortBoundRate.SelectedIndex = comboPortBoundRate.Items.IndexOf((object)baudRate.ToString());
-            comboRadioChanel.SelectedIndex = Array.IndexOf<uint>(FrequencyPoints, Module1.bw(ChannelLevel.GetConfigurationRadio()));
+            comboRadioChanel.SelectedIndex = Array.IndexOf<uint>(FrequencyPoints, Module1.GetFrequency(ChannelLevel.GetConfigurationRadio()));
             comboPortNumber.SelectedItem = (object)ChannelLevel.GetComPort().PortName;
-            ushort num1 = Module1.bz(ChannelLevel.GetConfigurationRadio());
+            ushort num1 = Module1.GetNetworkId(ChannelLevel.GetConfigurationRadio());
             textBoxNetworkId.Text = num1.ToString();
-            ushort num2 = Module1.bz(ChannelLevel.GetConfigurationRadio());
+            ushort num2 = Module1.GetNetworkId(ChannelLevel.GetConfigurationRadio());
             // Any stored ID other than 12345 counts as user-set and enables the ID box.
             checkBoxNetworkID.Checked = !num2.Equals((ushort)12345);
             // The snapshot must come after all controls are loaded. Otherwise Apply would start

@@ -44,9 +44,9 @@ public unsafe class DialogTests : IDisposable
         return Find<T>(form, name);
     }
 
-    private static ushort NetworkId => Module1.bz(ChannelLevel.GetConfigurationRadio());
+    private static ushort NetworkId => Module1.GetNetworkId(ChannelLevel.GetConfigurationRadio());
 
-    private static uint Frequency => Module1.bw(ChannelLevel.GetConfigurationRadio());
+    private static uint Frequency => Module1.GetFrequency(ChannelLevel.GetConfigurationRadio());
 
     [Fact]
     public void OpensWithTheLoadedValues()
@@ -136,7 +136,7 @@ public unsafe class DialogTests : IDisposable
         Assert.Equal(9600, ChannelLevel.GetComSettings()->BaudRate);
 
         // A stored frequency and rate that the lists lack leave them unselected, and OK keeps both.
-        Module1.bt(ChannelLevel.GetConfigurationRadio(), 435000);
+        Module1.SetFrequency(ChannelLevel.GetConfigurationRadio(), 435000);
         ChannelLevel.GetComPort().BaudRate = 1200;
         using (MyForm unlisted = Open())
         {
