@@ -93,8 +93,7 @@ namespace RadioDriver
             }
             try
             {
-                System.ComponentModel.IContainer icontainer = this.components;
-                icontainer?.Dispose();
+                this.components?.Dispose();
             }
             finally
             {
@@ -108,8 +107,7 @@ namespace RadioDriver
         /// </summary>
         private string GetChanges()
         {
-            string str = "";
-            string text = (str + this.comboPortBoundRate.Text + this.textBoxNetworkId.Text + this.checkBoxNetworkID.Checked);
+            string text = this.comboPortBoundRate.Text + this.textBoxNetworkId.Text + this.checkBoxNetworkID.Checked;
             // With no port selected, as when none is listed, the port is left out of the snapshot.
             if (this.comboPortNumber.SelectedItem != null)
             {
@@ -631,9 +629,9 @@ namespace RadioDriver
                 ChannelLevel.GetComPort();
                 foreach (var name in SerialPort.GetPortNames())
                 {
-                    if (!this.comboPortNumber.Items.Contains((object)name))
+                    if (!this.comboPortNumber.Items.Contains(name))
                     {
-                        this.comboPortNumber.Items.Add((object)name);
+                        this.comboPortNumber.Items.Add(name);
                     }
                 }
                 if (this.comboPortNumber.Items.Contains(selectedName))
@@ -679,16 +677,15 @@ namespace RadioDriver
             // With no channel selected the stored frequency stays.
             if (this.comboRadioChanel.SelectedIndex >= 0)
             {
-                Module1.SetFrequency(ChannelLevel.GetConfigurationRadio(), uint.Parse(this.FrequencyPoints.GetValue(this.comboRadioChanel.SelectedIndex).ToString()));
+                Module1.SetFrequency(ChannelLevel.GetConfigurationRadio(), this.FrequencyPoints[this.comboRadioChanel.SelectedIndex]);
             }
-            // The port number goes to byte 0 of the settings block and the baud rate to bytes 4 to
-            // 7. The port number is the text after its first three characters, so "COM7" gives 7,
-            // and it must fit in a byte. With no port or no rate selected, as when no port is
-            // listed, the port settings stay as they are.
+            // The port number is the text after its first three characters, so "COM7" gives 7, and it
+            // must fit in a byte. With no port or no rate selected, as when no port is listed, the
+            // port settings stay as they are.
             if (this.comboPortNumber.SelectedItem != null && this.comboPortBoundRate.SelectedItem != null)
             {
-                *(byte*)(ChannelLevel.GetComSettings()) = byte.Parse(this.comboPortNumber.Text.Remove(0, 3));
-                *(int*)((byte*)ChannelLevel.GetComSettings() + 4) = int.Parse(this.comboPortBoundRate.Text);
+                ChannelLevel.GetComSettings()->ComNumber = byte.Parse(this.comboPortNumber.Text.Remove(0, 3));
+                ChannelLevel.GetComSettings()->BaudRate = int.Parse(this.comboPortBoundRate.Text);
                 Module1.ApplyComSettings(ChannelLevel.GetComSettings(), ChannelLevel.GetComPort());
             }
             return true;
@@ -735,18 +732,7 @@ namespace RadioDriver
         /// </summary>
         private void NumericFilter(object sender, KeyPressEventArgs e)
         {
-            byte b;
-            if (!char.IsDigit(e.KeyChar) && !char.IsControl(e.KeyChar))
-            {
-                byte b2 = 1;
-                b = b2;
-            }
-            else
-            {
-                byte b2 = 0;
-                b = b2;
-            }
-            e.Handled = b != 0;
+            e.Handled = !char.IsDigit(e.KeyChar) && !char.IsControl(e.KeyChar);
         }
 
         private unsafe void MyForm_Load(object sender, EventArgs e)
@@ -756,14 +742,12 @@ namespace RadioDriver
             int baudRate = ChannelLevel.GetComPort().BaudRate;
             // A baud rate that is not in the list gives index -1, which leaves the list
             // unselected.
-            comboPortBoundRate.SelectedIndex = comboPortBoundRate.Items.IndexOf((object)baudRate.ToString());
-            comboRadioChanel.SelectedIndex = Array.IndexOf<uint>(FrequencyPoints, Module1.GetFrequency(ChannelLevel.GetConfigurationRadio()));
-            comboPortNumber.SelectedItem = (object)ChannelLevel.GetComPort().PortName;
-            ushort num1 = Module1.GetNetworkId(ChannelLevel.GetConfigurationRadio());
-            textBoxNetworkId.Text = num1.ToString();
-            ushort num2 = Module1.GetNetworkId(ChannelLevel.GetConfigurationRadio());
+            comboPortBoundRate.SelectedIndex = comboPortBoundRate.Items.IndexOf(baudRate.ToString());
+            comboRadioChanel.SelectedIndex = Array.IndexOf(FrequencyPoints, Module1.GetFrequency(ChannelLevel.GetConfigurationRadio()));
+            comboPortNumber.SelectedItem = ChannelLevel.GetComPort().PortName;
+            textBoxNetworkId.Text = Module1.GetNetworkId(ChannelLevel.GetConfigurationRadio()).ToString();
             // Any stored ID other than 12345 counts as user-set and enables the ID box.
-            checkBoxNetworkID.Checked = !num2.Equals((ushort)12345);
+            checkBoxNetworkID.Checked = Module1.GetNetworkId(ChannelLevel.GetConfigurationRadio()) != 12345;
             // The snapshot must come after all controls are loaded. Otherwise Apply would start
             // enabled.
             Changes = GetChanges();
