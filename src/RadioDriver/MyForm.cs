@@ -249,7 +249,7 @@ namespace RadioDriver
             this.checkBoxNetworkID.TabIndex = 9;
             this.checkBoxNetworkID.Text = "Указать ID сети";
             this.checkBoxNetworkID.UseVisualStyleBackColor = true;
-            this.checkBoxNetworkID.CheckedChanged += new System.EventHandler(checkBoxDeviceId_CheckedChanged);
+            this.checkBoxNetworkID.CheckedChanged += new System.EventHandler(checkBoxNetworkID_CheckedChanged);
             // 
             // labelChanel
             // 
@@ -715,7 +715,7 @@ namespace RadioDriver
             this.AppliValidate();
         }
 
-        private void checkBoxDeviceId_CheckedChanged(object sender, EventArgs e)
+        private void checkBoxNetworkID_CheckedChanged(object sender, EventArgs e)
         {
             this.textBoxNetworkId.Enabled = (sender as CheckBox).Checked;
             this.AppliValidate();
